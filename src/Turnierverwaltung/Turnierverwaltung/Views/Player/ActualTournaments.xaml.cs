@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+using Turnierverwaltung.BaseClasses;
+using Turnierverwaltung.ModelClasses;
+using Turnierverwaltung.ViewModels;
+
+namespace Turnierverwaltung.Views
+{
+    /// <summary>
+    /// Interaction logic for ActualTournaments.xaml
+    /// </summary>
+    public partial class ActualTournaments : UserControl
+    {
+        public ActualTournaments()
+        {
+            InitializeComponent();
+        }
+    }
+}
