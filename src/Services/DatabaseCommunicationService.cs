@@ -47,7 +47,7 @@ namespace Turnierverwaltung.Services
             using (DBConnection _connection = new DBConnection())
             {
                 var cmd = _connection.Connection.CreateCommand();
-                cmd.CommandText = "SELECT DISTINCT SEASONID, SEASON FROM h108206_pd_mt_main.V_TV_All_Tournaments ORDER BY SEASONID;";
+                cmd.CommandText = "SELECT DISTINCT SEASONID, SEASON FROM V_TV_All_Tournaments ORDER BY SEASONID;";
 
                 MySqlDataReader reader = cmd.ExecuteReader();
 
@@ -66,7 +66,7 @@ namespace Turnierverwaltung.Services
                 {
                     _season.MonthList = new List<Month>();
 
-                    cmd.CommandText = $"SELECT DISTINCT MonthId, Month FROM h108206_pd_mt_main.V_TV_All_Tournaments WHERE SEASONID={_season.SeasonID}";
+                    cmd.CommandText = $"SELECT DISTINCT MonthId, Month FROM V_TV_All_Tournaments WHERE SEASONID={_season.SeasonID}";
 
                     reader = cmd.ExecuteReader();
 
@@ -88,7 +88,7 @@ namespace Turnierverwaltung.Services
                     {
                         _month.TournamentTypeList = new List<TournamentType>();
 
-                        cmd.CommandText = $"SELECT TournamentTypeID, TournamentType, UID, Tournament, Season, Date, Count, IsFinalized, FinalizedDate FROM h108206_pd_mt_main.V_TV_All_Tournaments WHERE SEASONID={_season.SeasonID} AND MonthID={_month.MonthID}";
+                        cmd.CommandText = $"SELECT TournamentTypeID, TournamentType, UID, Tournament, Season, Date, Count, IsFinalized, FinalizedDate FROM V_TV_All_Tournaments WHERE SEASONID={_season.SeasonID} AND MonthID={_month.MonthID}";
 
                         reader = cmd.ExecuteReader();
 
@@ -413,7 +413,7 @@ namespace Turnierverwaltung.Services
             using(DBConnection _connection = new DBConnection())
             {
                 var cmd = _connection.Connection.CreateCommand();
-                cmd.CommandText = $"SELECT LastName, FirstName, Name FROM h108206_pd_mt_main.V_TV_Registrations WHERE TUID = '{tUID}' AND RANKING<> 0 ORDER BY RANKING ASC LIMIT 3;;";
+                cmd.CommandText = $"SELECT LastName, FirstName, Name FROM V_TV_Registrations WHERE TUID = '{tUID}' AND RANKING<> 0 ORDER BY RANKING ASC LIMIT 3;;";
                 var reader = cmd.ExecuteReader();
 
                 while (await reader.ReadAsync())

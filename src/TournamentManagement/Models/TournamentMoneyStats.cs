@@ -40,6 +40,7 @@ namespace Turnierverwaltung.Models
         }
 
         public decimal PowerDart { get; set; }
+        public decimal RenvaRio { get; set; }
 
         public decimal SummeStartGeld { get; set; }
         public decimal SummeAuszahlung { get; set; }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using LiveCharts;
 using LiveCharts.Wpf;
-using LiveCharts.Helpers;
 using Turnierverwaltung.BaseClasses;
 using Turnierverwaltung.Models;
 using Turnierverwaltung.Utilities;

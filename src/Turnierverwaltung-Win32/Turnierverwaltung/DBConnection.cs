@@ -28,7 +28,7 @@ namespace Turnierverwaltung
             if (Connection == null)
             {
                 String connectionString;
-                connectionString = "Server=203.0.113.10; Port=3307; Database=tournament_main; UID=tournament_user; Password=<password>;";
+                connectionString = Environment.GetEnvironmentVariable("TURNIERVERWALTUNG_DB") ?? "Server=203.0.113.10; Port=3307; Database=tournament_main; UID=tournament_user; Password=<password>;";
                 Connection = new MySqlConnection(connectionString);
                 Connection.Open();
             }

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Turnierverwaltung.BaseClasses;
-using Turnierverwaltung.ModelClasses;
+using Turnierverwaltung.Models;
 using Turnierverwaltung.ViewModels;
 
 namespace Turnierverwaltung.Views
