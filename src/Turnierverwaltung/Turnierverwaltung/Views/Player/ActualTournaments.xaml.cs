@@ -15,5 +15,12 @@ namespace Turnierverwaltung.Views
         {
             InitializeComponent();
         }
+
+        // TreeView.SelectedItem cannot be bound: a chosen tournament becomes the view model's SelectedTournament.
+        private void TreeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            if (e.NewValue is TournamentType tournament)
+                ((ActualTournamentsViewModel)DataContext).SelectedTournament = tournament;
+        }
     }
 }
