@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
+using System.Linq;
 using System.Threading.Tasks;
 using Turnierverwaltung;
 using Turnierverwaltung.Models;
@@ -62,16 +64,13 @@ namespace Turnierverwaltung.Tests
         {
             Register(t, p);
             Registration r = Find(await Dcs.LoadTournamentData(t.UIdent), p);
-            Execute("CALL spTV_INS_UPD_RegistrationsRankingPoints(@p0,@p1,@p2)", r.UIdent.ToString(), ranking, points);
+            await Dcs.WriteRegistrationsRankingPoints(new List<ResultsFromExcel> { new ResultsFromExcel(r.UIdent, ranking) { Points = points } });
             return r;
         }
 
-        public static Registration Find(System.Collections.Generic.IEnumerable<Registration> registrations, Player p)
+        public static Registration Find(IEnumerable<Registration> registrations, Player p)
         {
-            foreach (Registration r in registrations)
-                if (r.PUID == p.UIdent)
-                    return r;
-            return null;
+            return registrations.FirstOrDefault(r => r.PUID == p.UIdent);
         }
 
         public static void Execute(string sql, params object[] values)
