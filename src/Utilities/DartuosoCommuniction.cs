@@ -59,11 +59,14 @@ namespace Turnierverwaltung.Utilities
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                return null;
             }
 
             finally
             {
                 wb?.Close(Missing.Value,Missing.Value,Missing.Value);
+                CleanUp(ws);
+                CleanUp(wb);
                 if (oXL != null)
                 {
                     oXL.Quit();
@@ -135,11 +138,14 @@ namespace Turnierverwaltung.Utilities
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                return false;
             }
 
             finally
             {
                 wb?.Close(Missing.Value, Missing.Value, Missing.Value);
+                CleanUp(ws);
+                CleanUp(wb);
                 if (oXL != null)
                 {
                     oXL.Quit();
@@ -160,27 +166,27 @@ namespace Turnierverwaltung.Utilities
 
             //Test 8er Turnier K
             ws = wb.Worksheets["8er DKO"] as Worksheet;
-            if (ws.Range["AV9"].Value != "")
+            if (Convert.ToString((object)ws.Range["AV9"].Value) != "")
             {
                 return (ws, 105, 9);
             }
             //Test 16er Tunier
             ws = wb.Worksheets["16er DKO"] as Worksheet;
-            if (ws.Range["BD19"].Value != "")
+            if (Convert.ToString((object)ws.Range["BD19"].Value) != "")
             {
                 return (ws, 105, 19);
             }
 
             //Test 32er Tournier
             ws = wb.Worksheets["32er Doppel KO"] as Worksheet;
-            if (ws.Range["BM14"].Value != "")
+            if (Convert.ToString((object)ws.Range["BM14"].Value) != "")
             {
                 return (ws, 105, 14);
             }
 
             //Test 64er Tunier
             ws = wb.Worksheets["64er DoppelKO"] as Worksheet;
-            if (ws.Range["BN12"].Value != "")
+            if (Convert.ToString((object)ws.Range["BN12"].Value) != "")
             {
                 return (ws, 105, 12);
             }

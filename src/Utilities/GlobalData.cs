@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Turnierverwaltung.Utilities
 {
@@ -89,6 +90,10 @@ namespace Turnierverwaltung.Utilities
 
                     fs.Read(fileSignature, 0, expectedSignature.Length);
                 }
+
+                // TIFF steht auch in Big-Endian-Byte-Reihenfolge ("MM")
+                if (ext.StartsWith(".tif") && fileSignature.SequenceEqual(new byte[] { 0x4D, 0x4D, 0x00, 0x2A }))
+                    return true;
 
                 for (int i = 0; i < expectedSignature.Length; i++)
                 {

@@ -141,7 +141,11 @@ namespace Turnierverwaltung.ViewModels
                 return new RelayCommand(
                     execute =>
                     {
-                        _ = Task.Run(async () => await DeleteRegistration());
+                        _ = Task.Run(async () =>
+                        {
+                            try { await DeleteRegistration(); }
+                            catch (Exception e) { MessageBox.Show(e.Message); }
+                        });
                     },
                     canExecute => canExecuteDeletePlayer);
             }
@@ -206,7 +210,7 @@ namespace Turnierverwaltung.ViewModels
         {
             if (SelectedTournament == null)
             {
-                this.SelectedTournament.IsFinalized = false;
+                ((TournamentType)sender).IsFinalized = false;
                 return;
             }
             if (!ExcelDataToDatabase())
@@ -251,6 +255,7 @@ namespace Turnierverwaltung.ViewModels
             get => _selectedTournament;
             set
             {
+                if (_selectedTournament != null) _selectedTournament.IsFinalizedChangedEvent -= IsFinalizedChecked;
                 _selectedTournament = value;
                 CanExecuteSettings();
                 Application.Current.Properties["SelectedTournament"] = _selectedTournament;
@@ -386,7 +391,7 @@ namespace Turnierverwaltung.ViewModels
             }
         }
 
-        private async void LoadFormData()
+        private async Task LoadFormData()
         {
             TP = await databaseCommunicationService.GetTournamentsPlayed();
             AssociationList = await databaseCommunicationService.GetAssociations();
@@ -471,7 +476,8 @@ namespace Turnierverwaltung.ViewModels
                 }
             }
             await Task.Run(() => LoadTournamentDataAsync(this._selectedTournament.UID));
-            this.SelectedItemCboPlayer = this.Players.Where(p => p.UIdent == this.SelectedRegistration.PUID).FirstOrDefault();
+            this.SelectedItemCboPlayer = this.Players.Where(p => p.UIdent == this.SelectedRegistration?.PUID).FirstOrDefault();
+            if (this.SelectedItemCboPlayer == null) return;
             this.SelectedItemCboPlayer.Stats = databaseCommunicationService.LoadPlayerStats(this._selectedItemCboPlayer.UIdent).Result;
             this._playerStatisticsChartViewModel.GetNewChartData(this.SelectedItemCboPlayer);
             OnPropertyChanged(nameof(this.SelectedItemCboPlayer));
@@ -560,10 +566,12 @@ namespace Turnierverwaltung.ViewModels
 
         private void StartDartuoso(FileInfo fi)
         {
-            System.Diagnostics.Process fileopener = new System.Diagnostics.Process();
-            fileopener.StartInfo.FileName = fi.FullName;
-            fileopener.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Maximized;
-            fileopener.Start();
+            using (System.Diagnostics.Process fileopener = new System.Diagnostics.Process())
+            {
+                fileopener.StartInfo.FileName = fi.FullName;
+                fileopener.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Maximized;
+                fileopener.Start();
+            }
         }
 
         private void CheckTournamentFile()
@@ -577,6 +585,11 @@ namespace Turnierverwaltung.ViewModels
 
         private void OpenDartuosoExcel()
         {
+            if (SelectedTournament == null)
+            {
+                MessageBox.Show("Kein Turnier ausgewählt");
+                return;
+            }
             FileInfo fi = new FileInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dartuoso", this.SelectedTournament.TournamentName + ".xlsm"));
             if (this.SelectedTournament.ExcelFilePath == null)
             {

@@ -91,7 +91,7 @@ namespace Turnierverwaltung.ViewModels
 
             foreach (Rangliste r in _players.Take(3))
             {
-                TopPlayers.Add(new TopPlayer(r.FirstName, r.LastName, r.Points, r.UIdent, seasonId));
+                TopPlayers.Add(new TopPlayer(r.LastName, r.FirstName, r.Points, r.UIdent, seasonId));
             }
             First = new ChartValues<int>();
             Second = new ChartValues<int>();

@@ -56,5 +56,21 @@ namespace Turnierverwaltung.Tests
             TestData.Execute("Call spTV_DEL_Registration(@p0)", r.UIdent.ToString());
             Assert.Empty(await TestData.Dcs.LoadTournamentData(t.UIdent));
         }
+
+        [Fact]
+        public void EntryFeeThatCannotBeStoredFailsWhereItIsTicked()
+        {
+            Registration r = new Registration(Guid.NewGuid(), Guid.NewGuid(), 1, "Vor", "Nach", "", 0, 0, false, false, Guid.NewGuid(), 1);
+            string db = Environment.GetEnvironmentVariable("TURNIERVERWALTUNG_DB");
+            Environment.SetEnvironmentVariable("TURNIERVERWALTUNG_DB", db.Replace("Port=3306", "Port=1"));
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => r.EntryFeePD = true);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TURNIERVERWALTUNG_DB", db);
+            }
+        }
     }
 }

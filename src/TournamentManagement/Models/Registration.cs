@@ -27,7 +27,7 @@ namespace Turnierverwaltung.Models
             {
                 _entryFee = value;
                 if (!Initial)
-                    UpdateRegistrationAsync(this);
+                    UpdateRegistration(this);
             }
         }
 
@@ -41,7 +41,7 @@ namespace Turnierverwaltung.Models
             {
                 _entryFeePD = value;
                 if (!Initial)
-                    UpdateRegistrationAsync(this);
+                    UpdateRegistration(this);
             }
         }
 
@@ -66,7 +66,7 @@ namespace Turnierverwaltung.Models
             Initial = false;
         }
 
-        private async void UpdateRegistrationAsync(Registration _reg)
+        private void UpdateRegistration(Registration _reg)
         {
             if (_reg != null)
             {
@@ -80,7 +80,7 @@ namespace Turnierverwaltung.Models
                         , _reg.EntryFee
                         , _reg.EntryFeePD
                         );
-                    await _command.ExecuteNonQueryAsync();
+                    _command.ExecuteNonQuery();
                 }
             }
         }

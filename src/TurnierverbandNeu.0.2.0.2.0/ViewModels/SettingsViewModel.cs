@@ -60,7 +60,7 @@ namespace Turnierverwaltung.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("Error loading image: " + ex.Message);
+                    System.Windows.MessageBox.Show("Error loading image: " + ex.Message);
                 }
             }
         }

@@ -64,7 +64,14 @@ namespace Turnierverwaltung.ViewModels
         /// </summary>
         public RelayCommand DeleteTournamentCommand
         {
-            get { return new RelayCommand(execute => Task.Run(() => DeleteTournament())); }
+            get
+            {
+                return new RelayCommand(execute => Task.Run(async () =>
+                {
+                    try { await DeleteTournament(); }
+                    catch (System.Exception e) { MessageBox.Show(e.Message); }
+                }));
+            }
         }
 
         /// <summary>

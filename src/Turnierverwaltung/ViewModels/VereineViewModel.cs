@@ -139,9 +139,10 @@ namespace Turnierverwaltung.ViewModels
 
                 if (SelectedVerein != null)
                 {
+                    Verein verein = SelectedVerein;
                     System.Threading.Thread imageLoad = new System.Threading.Thread(() => 
                     {
-                        SelectedVerein.Logo = dbComService.GetAssociationLogo(SelectedVerein.UIdent).Result;
+                        verein.Logo = dbComService.GetAssociationLogo(verein.UIdent).Result;
                     });
 
                     imageLoad.Start();                    
