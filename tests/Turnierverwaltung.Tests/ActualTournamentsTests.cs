@@ -62,7 +62,7 @@ namespace Turnierverwaltung.Tests
         {
             Registration r = new Registration(Guid.NewGuid(), Guid.NewGuid(), 1, "Vor", "Nach", "", 0, 0, false, false, Guid.NewGuid(), 1);
             string db = Environment.GetEnvironmentVariable("TURNIERVERWALTUNG_DB");
-            Environment.SetEnvironmentVariable("TURNIERVERWALTUNG_DB", db.Replace("Port=3306", "Port=1"));
+            Environment.SetEnvironmentVariable("TURNIERVERWALTUNG_DB", "Server=127.0.0.1;Port=1;Database=tournament_main;UID=nobody");
             try
             {
                 Assert.ThrowsAny<Exception>(() => r.EntryFeePD = true);
