@@ -15,14 +15,14 @@ namespace Turnierverwaltung
             DatabaseCommunicationService dcs = new DatabaseCommunicationService();
             base.OnStartup(e);
             // Hack for global data loading
-            List<Task> el = new List<Task>
+            List<Task> tasks = new List<Task>
             {
                 dcs.GlobalDataGetSeasons(),
                 dcs.GlobalDataGetMonths(),
                 dcs.GlobalDataGetTournamenTypes(),
                 dcs.GlobalDataGetRankingPoints(),
             };
-            await Task.WhenAll(el);
+            await Task.WhenAll(tasks);
         }
     }
 }

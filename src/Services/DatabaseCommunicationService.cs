@@ -730,9 +730,9 @@ namespace Turnierverwaltung.Services
                 while (await reader.ReadAsync())
                 {
                     int id = reader.GetInt32("id");
-                    string season = (string)reader["Month"];
+                    string month = (string)reader["Month"];
 
-                    GlobalData.SetMonth(id, season);
+                    GlobalData.SetMonth(id, month);
                 }
             }
         }
@@ -749,9 +749,9 @@ namespace Turnierverwaltung.Services
                 while (await reader.ReadAsync())
                 {
                     string id = (string)reader["ID"];
-                    string season = (string)reader["TournamentType"];
+                    string tournamentType = (string)reader["TournamentType"];
 
-                    GlobalData.SetTournamentType(id, season);
+                    GlobalData.SetTournamentType(id, tournamentType);
                 }
             }
         }
@@ -768,9 +768,9 @@ namespace Turnierverwaltung.Services
                 while (await reader.ReadAsync())
                 {
                     int id = reader.GetInt32("id");
-                    int season = reader.GetInt32("Points");
+                    int points = reader.GetInt32("Points");
 
-                    GlobalData.SetRankingPoints(id, season);
+                    GlobalData.SetRankingPoints(id, points);
                 }
             }
         }

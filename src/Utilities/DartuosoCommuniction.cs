@@ -91,7 +91,7 @@ namespace Turnierverwaltung.Utilities
 
 
             //Get the file path
-            string templatePath = SelectedTournament.ExcelFilePath ?? System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dartuoso", SelectedTournament.TournamentName + ".xlsm");
+            string filepath = SelectedTournament.ExcelFilePath ?? System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dartuoso", SelectedTournament.TournamentName + ".xlsm");
             Microsoft.Office.Interop.Excel.Application oXL = null;
             Microsoft.Office.Interop.Excel.Workbook wb = null;
             Microsoft.Office.Interop.Excel.Worksheet ws = null;
@@ -99,21 +99,21 @@ namespace Turnierverwaltung.Utilities
             {
 
                 oXL = new Microsoft.Office.Interop.Excel.Application();
-                wb = oXL.Workbooks.Open(templatePath);
+                wb = oXL.Workbooks.Open(filepath);
 
                 //Check which Tournament type was used
                 var sheetInfo = GetWorksheet(wb);
                 ws = sheetInfo.worksheet;
-                int uident_row = sheetInfo.uident_row;
+                int result_column = sheetInfo.result_column;
                 int offset = sheetInfo.offset;
                 // End the function if there is no sheet found
 
                 if (ws is null) return false;
                 //The first non empty row in the row with every player
-                while (ws.Cells[offset, uident_row].Value != null)
+                while (ws.Cells[offset, result_column].Value != null)
                 {
                     //Get the uident
-                    string uident = (ws.Cells[offset, (uident_row + 1)].Value).ToString();
+                    string uident = (ws.Cells[offset, (result_column + 1)].Value).ToString();
                     if (uident.StartsWith("-"))
                     {
                         offset += 1;
@@ -121,7 +121,7 @@ namespace Turnierverwaltung.Utilities
                     }
 
                     //Get the ranking points
-                    string points = (ws.Cells[offset, uident_row]).Value.ToString();
+                    string points = (ws.Cells[offset, result_column]).Value.ToString();
                     //Strip the ranking points from spaces and dots
                     points = points.Replace(" ", String.Empty);
                     points = points.Replace(".", String.Empty);
@@ -160,7 +160,7 @@ namespace Turnierverwaltung.Utilities
         /// <summary>
         /// This gets the resulting sheet and the row where the first entry of a uident is the result a player has achieved
         /// </summary>
-        private static (Worksheet worksheet, int uident_row, int offset) GetWorksheet(Microsoft.Office.Interop.Excel.Workbook wb)
+        private static (Worksheet worksheet, int result_column, int offset) GetWorksheet(Microsoft.Office.Interop.Excel.Workbook wb)
         {
             Worksheet ws = null;
 

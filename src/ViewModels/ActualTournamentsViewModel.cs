@@ -488,9 +488,9 @@ namespace Turnierverwaltung.ViewModels
             this.SelectedItemCboPlayer.Stats = databaseCommunicationService.LoadPlayerStats(this._selectedItemCboPlayer.UIdent).Result;
             List<string> keyWords = e.FilterList;
             List<PlayerStats> seasonFiltered = new List<PlayerStats>();
-            foreach (PlayerStats me in this.SelectedItemCboPlayer.Stats.Where(ps => keyWords.Any(k => ps.Season.Contains(k))))
+            foreach (PlayerStats ps in this.SelectedItemCboPlayer.Stats.Where(ps => keyWords.Any(k => ps.Season.Contains(k))))
             {
-                seasonFiltered.Add(me);
+                seasonFiltered.Add(ps);
             }
             this.SelectedItemCboPlayer.Stats = seasonFiltered;
             OnPropertyChanged("SelectedItemCboPlayer");
