@@ -27,8 +27,7 @@ namespace Turnierverwaltung
         {
             if (Connection == null)
             {
-                String connectionString;
-                connectionString = Environment.GetEnvironmentVariable("TURNIERVERWALTUNG_DB") ?? "Server=203.0.113.10; Port=3307; Database=tournament_main; UID=tournament_user; Password=<password>;";
+                string connectionString = Environment.GetEnvironmentVariable("TURNIERVERWALTUNG_DB") ?? "Server=203.0.113.10; Port=3307; Database=tournament_main; UID=tournament_user; Password=<password>;";
                 Connection = new MySqlConnection(connectionString);
                 Connection.Open();
             }

@@ -138,12 +138,12 @@ namespace Turnierverwaltung.Services
                         string _lastName = (string)reader["LastName"];
                         int? _association = reader["Association"] is DBNull ? 0 : reader["Association"] as int?;
                         string _assocName = (string)reader["AssociationName"];
-                        bool? _female = Convert.ToBoolean(reader["Female"]);
+                        bool _female = Convert.ToBoolean(reader["Female"]);
                         int? _pcNumber = reader["PCNumber"] is DBNull ? 0 : reader["PCNumber"] as int?;
                         string _comment = reader["Comment"] is DBNull ? "" : reader["Comment"] as string;
                         Guid _uIdent = (Guid)reader["Uident"];
 
-                        _tempPlayers.Add(new Player(_firstName, _lastName, _association, _assocName, (bool)_female, _pcNumber, _comment, _uIdent));
+                        _tempPlayers.Add(new Player(_firstName, _lastName, _association, _assocName, _female, _pcNumber, _comment, _uIdent));
                     }
                 }
                 catch (Exception)

@@ -39,7 +39,7 @@ namespace Turnierverwaltung.Utilities
                 ws = wb.Worksheets["Anmeldung"] as Microsoft.Office.Interop.Excel.Worksheet;
 
                 ws.Cells[10, 5] = SelectedTournament.TournamentName;
-                ws.Cells[11, 5] = Convert.ToDateTime(SelectedTournament.Date);
+                ws.Cells[11, 5] = SelectedTournament.Date;
 
                 //Fill with the given registrations
                 int offset = 0;
@@ -113,7 +113,7 @@ namespace Turnierverwaltung.Utilities
                 while (ws.Cells[offset, result_column].Value != null)
                 {
                     //Get the uident
-                    string uident = (ws.Cells[offset, (result_column + 1)].Value).ToString();
+                    string uident = ws.Cells[offset, result_column + 1].Value.ToString();
                     if (uident.StartsWith("-"))
                     {
                         offset += 1;
@@ -121,7 +121,7 @@ namespace Turnierverwaltung.Utilities
                     }
 
                     //Get the ranking points
-                    string points = (ws.Cells[offset, result_column]).Value.ToString();
+                    string points = ws.Cells[offset, result_column].Value.ToString();
                     //Strip the ranking points from spaces and dots
                     points = points.Replace(" ", String.Empty);
                     points = points.Replace(".", String.Empty);

@@ -498,8 +498,7 @@ namespace Turnierverwaltung.ViewModels
 
         private async Task DartuosoExport()
         {
-            string excelFilePath = "";
-            excelFilePath = await Task.Run(() => DartuosoCommuniction.RunExport(this.SelectedTournament, Registrations));
+            string excelFilePath = await Task.Run(() => DartuosoCommuniction.RunExport(this.SelectedTournament, Registrations));
             if (excelFilePath == null) return;
             this.SelectedTournament.ExcelFilePath = excelFilePath;
             OnPropertyChanged(nameof(SelectedTournament));

@@ -104,7 +104,7 @@ namespace Turnierverwaltung.ViewModels
             Seasons.Clear();
             foreach (var season in DistinctSeasons)
             {
-                FilterSeason fS = new FilterSeason(season.Season.ToString());
+                FilterSeason fS = new FilterSeason(season.Season);
                 fS.TbClickedEvent += FilterSeason_TbClickedEvent;
                 Seasons.Add(fS);
             }
@@ -115,13 +115,12 @@ namespace Turnierverwaltung.ViewModels
         /// </summary>
         public void LoadChartData()
         {
-            var pl = Player.Stats;
             Points.Clear();
             Ranking.Clear();
             PointsCumulated.Clear();
             Months.Clear();
 
-            foreach (var p in pl)
+            foreach (var p in Player.Stats)
             {
                 Points.Add(p.Points);
                 Ranking.Add(p.Ranking);
@@ -141,7 +140,7 @@ namespace Turnierverwaltung.ViewModels
             {
                 if (s.IsChecked == true)
                 {
-                    KeyWords.Add(s.Season.ToString());
+                    KeyWords.Add(s.Season);
                 }
             }
             SeasonsFilteredEvent?.Invoke(this, new CustomEventArgs

@@ -198,7 +198,7 @@ namespace Turnierverwaltung.ViewModels
             }
             catch (System.Exception e)
             {
-                MessageBox.Show(e.Message.ToString());
+                MessageBox.Show(e.Message);
             }
         }
 
